@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class Level : MonoBehaviour
+{
+	public Texture screenshot;
+	public Bounds levelBounds;
+	public bool isInPosition, isDestroying;
+}
