@@ -32,7 +32,7 @@ public static class Program
 		float Number(int i) => float.Parse(word[i]);
 		GameObject Named() => GameObject.Find(word[1]) ?? throw new ArgumentException("no object " + word[1]);
 		bool shift = word.Contains("shift");
-		if(shift) Input.keys.Add(KeyCode.LeftShift);
+		if(shift) Input.held.Add(KeyCode.LeftShift);
 		try {
 			switch(word[0]) {
 				case "click": Named().SendMessage("OnClick"); break;
@@ -40,7 +40,7 @@ public static class Program
 				case "slide": Named().GetComponent<UISlider>().value = Number(2); break;
 				case "pick": Named().GetComponent<UIPopupList>().value = word[2]; break;
 				case "drag":
-					Input.held[shift ? 0 : 1] = true;
+					Input.held.Add(shift ? 0 : 1);
 					Input.axes["Mouse X"] = Number(1);
 					Input.axes["Mouse Y"] = Number(2);
 					break;
@@ -50,7 +50,8 @@ public static class Program
 					break;
 				case "tap":
 					Input.mousePosition = new Vector3(Number(1), Number(2), 0);
-					Input.held[0] = Input.pressed[0] = true;
+					Input.held.Add(0);
+					Input.pressed.Add(0);
 					break;
 				case "stream": Application.streamProgress = word.Skip(1).Select(float.Parse).ToArray(); break;
 				case "goal": GameObject.FindGameObjectWithTag("LevelManager").SendMessage("LevelComplete"); break;
