@@ -72,10 +72,8 @@ public class GameTests
 	public void FullscreenToggles()
 	{
 		Screen.fullScreen = false;
-		Play("MainMenuScene", "click Fullscreen");
-		Assert.Equal((1920, 1080, true), (Screen.width, Screen.height, Screen.fullScreen));
-		Run("click Fullscreen");
-		Assert.Equal((800, 600, false), (Screen.width, Screen.height, Screen.fullScreen));
+		Play("MainMenuScene", "click Fullscreen", "click Fullscreen");
+		Assert.Contains("SetResolution 1920x1080 fullscreen\nSetResolution 800x600 windowed", output.ToString());
 	}
 
 	[Fact]
