@@ -45,8 +45,7 @@ public class Object
 	public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 	{
 		Component clone = (Component)Instantiate(original);
-		clone.transform.position = position;
-		clone.transform.rotation = rotation;
+		(clone.transform.position, clone.transform.rotation) = (position, rotation);
 		return clone;
 	}
 
@@ -61,8 +60,8 @@ public class Object
 		return value != null && map.TryGetValue(value, out object mapped) ? mapped : value;
 	}
 
-	public static T[] FindObjectsOfType<T>() where T : Object => GameObject.all.Where(g => g.live).SelectMany(g => g.comps).OfType<T>().ToArray();
-	public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
+	public static T[] FindObjectsOfType<T>() => GameObject.all.Where(g => g.live).SelectMany(g => g.comps).OfType<T>().ToArray();
+	public static T FindObjectOfType<T>() => FindObjectsOfType<T>().FirstOrDefault();
 
 	// A message to one component; an exception is logged, as Unity does.
 	internal static void Call(object target, string message, object arg = null)
@@ -394,13 +393,13 @@ public static class Application
 	}
 }
 
-public struct Resolution { public int width, height; }
+public struct Resolution(int width, int height) { public int width = width, height = height; }
 
 public static class Screen
 {
 	public static int width = 800, height = 600;
 	public static bool fullScreen;
-	public static Resolution[] resolutions = [new Resolution { width = 800, height = 600 }, new Resolution { width = 1920, height = 1080 }];
+	public static Resolution[] resolutions = [new(800, 600), new(1920, 1080)];
 
 	public static void SetResolution(int width, int height, bool fullscreen)
 	{
