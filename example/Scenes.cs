@@ -15,7 +15,7 @@ public static class Scenes
 		prefabs.gameObject.SetActive(false);
 		Make("UIRoot", null).tag = "UIRoot";
 		fade = Make("Fade", prefabs, typeof(UITweener));
-		EventDelegate.Add(fade.GetComponent<UITweener>().onFinished, Make<LevelFadeSwapper>(fade).GotoLevel);
+		EventDelegate.Add(fade.GetComponent<UITweener>().onFinished, fade.AddComponent<LevelFadeSwapper>().GotoLevel);
 		typeof(Scenes).GetMethod(scene).Invoke(null, null);
 	}
 
@@ -27,9 +27,7 @@ public static class Scenes
 		return g;
 	}
 
-	static T Make<T>(GameObject g) where T : Component => g.AddComponent<T>();
-
-	static T Make<T>(string name, Transform parent, params Type[] components) where T : Component => Make<T>(Make(name, parent, components));
+	static T Make<T>(string name, Transform parent, params Type[] components) where T : Component => Make(name, parent, components).AddComponent<T>();
 
 	static GameObject Button(string name, string levelName)
 	{
@@ -39,7 +37,7 @@ public static class Scenes
 		return button.gameObject;
 	}
 
-	static void OnClick(Component c, EventDelegate.Callback callback) { EventDelegate.Add(Make<UIButton>(c.gameObject).onClick, callback); }
+	static void OnClick(Component c, EventDelegate.Callback callback) { EventDelegate.Add(c.gameObject.AddComponent<UIButton>().onClick, callback); }
 
 	// Three level prefabs, each a movable block over a floor.
 	static void Manager()
@@ -61,7 +59,7 @@ public static class Scenes
 	public static void LoadingScene()
 	{
 		LoadingBarManager bar = Make<LoadingBarManager>("LoadingBar", null, typeof(UISlider));
-		bar.doneTween = Make<UITweener>(Button("Continue", "MainMenuScene"));
+		bar.doneTween = Button("Continue", "MainMenuScene").AddComponent<UITweener>();
 		bar.doneTween.enabled = false;
 		bar.spinObject = Make("Spinner", null).transform;
 	}
@@ -97,7 +95,7 @@ public static class Scenes
 		item.starFills = new GameObject[3].Select(fill => Make("Fill", item.starContainer.transform)).ToArray();
 		Make<LevelSelectPopulator>("Grid", null, typeof(UIGrid)).levelSelectItemPrefab = item.gameObject;
 		TotalStarCounter stars = Make<TotalStarCounter>("Stars", null);
-		stars.starCountLabel = Make<UILabel>(stars.gameObject);
+		stars.starCountLabel = stars.gameObject.AddComponent<UILabel>();
 		Button("Play", "PlayScene");
 		Button("Back", "MainMenuScene");
 	}
@@ -128,7 +126,7 @@ public static class Scenes
 		Make("Reset", null, typeof(UIButton), typeof(LevelResetButton));
 		Make("InterstetialManager", null, typeof(InterstetialManager));
 		LevelMessage message = Make<LevelMessage>("Message", null);
-		message.dismissTween = Make<UITweener>(message.gameObject);
+		message.dismissTween = message.gameObject.AddComponent<UITweener>();
 		message.dismissTween.enabled = false;
 		EventDelegate.Add(message.dismissTween.onFinished, message.Kill);
 		OnClick(message, message.Dismiss);

@@ -73,7 +73,10 @@ public class Object
 	internal static void Try(Action action)
 	{
 		try { action(); }
-		catch(Exception e) { Debug.Log(e.GetBaseException().GetType().Name + ": " + e.GetBaseException().Message); }
+		catch(Exception e) {
+			e = e.GetBaseException();
+			Debug.Log(e.GetType().Name + ": " + e.Message);
+		}
 	}
 }
 
