@@ -166,7 +166,10 @@ public class MonoBehaviour : Behaviour
 
 public class WaitForSeconds(float seconds) { internal float seconds = seconds; }
 
-public class RequireComponent(Type type) : Attribute { }
+public class RequireComponent : Attribute
+{
+	public RequireComponent(Type type) { }
+}
 
 public class Transform : Component
 {
