@@ -17,7 +17,10 @@ public class Object
 
 	public static void Destroy(Object o)
 	{
-		foreach(GameObject g in ((GameObject)o).Tree()) g.dead = true;
+		foreach(GameObject g in ((GameObject)o).Tree()) {
+			g.dead = true;
+			GameObject.all.Remove(g);
+		}
 	}
 
 	// Fields that point into the original hierarchy are aimed at the clone.
