@@ -25,6 +25,11 @@ public class AdvertSprite : MonoBehaviour
 		StartCoroutine (RandomTimeForAdvert2());
 	}
 
+	private void OnDestroy()
+	{
+		MoreGamers.OnBannerReceived -= new System.EventHandler<MG.Events.EventBannerArgs>(MoreGamers_OnBannerReceived2);
+	}
+
 	private void MoreGamers_OnBannerReceived2(object sender, MG.Events.EventBannerArgs e)
 	{
 

@@ -6,8 +6,8 @@ public class QualityDropdown : MonoBehaviour {
 	private UIPopupList mPopupList;
 	
 	void Awake() {
-		// With nothing saved, this asks for a level one past the last index.
-		QualitySettings.SetQualityLevel( PlayerPrefs.GetInt( "SavedQualityLevel", QualitySettings.names.Length ) );
+		// With nothing saved, this asks for the last (highest) level.
+		QualitySettings.SetQualityLevel( PlayerPrefs.GetInt( "SavedQualityLevel", QualitySettings.names.Length - 1 ) );
 		
 		mPopupList = gameObject.GetComponent<UIPopupList>();
 

@@ -20,6 +20,7 @@ public class Object
 		foreach(GameObject g in ((GameObject)o).Tree()) {
 			g.dead = true;
 			GameObject.all.Remove(g);
+			g.SendMessage("OnDestroy");
 		}
 	}
 
@@ -384,7 +385,10 @@ public static class Application
 		while(pending != null) {
 			loadedLevelName = pending;
 			pending = null;
-			GameObject.all.ForEach(g => g.dead = true);
+			GameObject.all.ForEach(g => {
+				g.dead = true;
+				g.SendMessage("OnDestroy");
+			});
 			GameObject.all.Clear();
 			sceneBuilder(loadedLevelName);
 		}
