@@ -8,40 +8,40 @@ using System.Collections;
 public class AdvertSprite : MonoBehaviour
 {
 	public GameObject AdvertTexture2;
-	private GameObject MoreGamersObject2;
+	private GameObject MoreGamersObject;
 
-	private string StoreLink2;
-	private bool IsReceivingAds2;
+	private string StoreLink;
+	private bool IsReceivingAds;
 	
 	
 	private void Start()
 	{
 
-		MoreGamers.OnBannerReceived += new System.EventHandler<MG.Events.EventBannerArgs>(MoreGamers_OnBannerReceived2);
-		MoreGamersObject2 = GameObject.Find ("MoreGamers");
+		MoreGamers.OnBannerReceived += new System.EventHandler<MG.Events.EventBannerArgs>(MoreGamers_OnBannerReceived);
+		MoreGamersObject = GameObject.Find ("MoreGamers");
 
 		//Start Ads on random amount of time
 
-		StartCoroutine (RandomTimeForAdvert2());
+		StartCoroutine (RandomTimeForAdvert());
 	}
 
 	private void OnDestroy()
 	{
-		MoreGamers.OnBannerReceived -= new System.EventHandler<MG.Events.EventBannerArgs>(MoreGamers_OnBannerReceived2);
+		MoreGamers.OnBannerReceived -= new System.EventHandler<MG.Events.EventBannerArgs>(MoreGamers_OnBannerReceived);
 	}
 
-	private void MoreGamers_OnBannerReceived2(object sender, MG.Events.EventBannerArgs e)
+	private void MoreGamers_OnBannerReceived(object sender, MG.Events.EventBannerArgs e)
 	{
 
 		// Only 450-pixel-wide banners are taken, and only while a request is open, so later banner
 		// events leave the shown one in place.
-		if (((Texture)e.Image).width == 450 && IsReceivingAds2) {
+		if (((Texture)e.Image).width == 450 && IsReceivingAds) {
 
 			AdvertTexture2.GetComponent<UITexture>().mainTexture = (Texture)e.Image;
 
-			StoreLink2 = e.ClickURL;
+			StoreLink = e.ClickURL;
 			
-			IsReceivingAds2 = false;
+			IsReceivingAds = false;
 		}
 	}
 
@@ -55,12 +55,12 @@ public class AdvertSprite : MonoBehaviour
 	public void visitStore()
 	{
 		// Nothing happens until a banner with a link has arrived.
-		if (StoreLink2 != null) {
-			Application.OpenURL (StoreLink2);
+		if (StoreLink != null) {
+			Application.OpenURL (StoreLink);
 			
 			
 			
-			IsReceivingAds2 = true;
+			IsReceivingAds = true;
 			
 			MG.Utils.Singleton<MoreGamers>.Instance.banner(MG.Enums.BannerSize.Standard);
 		}
@@ -69,13 +69,13 @@ public class AdvertSprite : MonoBehaviour
 	/// <summary>
 	/// Waits a random 0.1 to 1 second before the first banner request.
 	/// </summary>
-	IEnumerator RandomTimeForAdvert2() {
+	IEnumerator RandomTimeForAdvert() {
 		
 		yield return new WaitForSeconds(Random.Range(0.1f,1f));
 		
 		
 		
-		IsReceivingAds2 = true;
+		IsReceivingAds = true;
 		
 		MG.Utils.Singleton<MoreGamers>.Instance.banner(MG.Enums.BannerSize.Standard);
 		
