@@ -80,17 +80,17 @@ public class CameraZoom : MonoBehaviour {
 		corners[ 6 ] = bounds.center + new Vector3( -bounds.extents.x, bounds.extents.y, bounds.extents.z );
 		corners[ 7 ] = bounds.center + new Vector3( -bounds.extents.x, -bounds.extents.y, bounds.extents.z );
 
-		float largestMagnitude = 0;
+		float averageMagnitude = 0;
 		foreach( Vector3 corner in corners )
 		{
 			Vector3 screenPoint = childCamera.WorldToViewportPoint( corner ) - new Vector3( 0.5f, 0.5f, 0 );
 			screenPoint.z = 0;
 
-			largestMagnitude += screenPoint.magnitude;
+			averageMagnitude += screenPoint.magnitude;
 		}
 
-		largestMagnitude /= corners.Length;
+		averageMagnitude /= corners.Length;
 
-		return largestMagnitude;
+		return averageMagnitude;
 	}
 }
