@@ -5,7 +5,7 @@ public class ToggleMusic : MonoBehaviour {
 	public void Toggle()
 	{
 		// Flips the music source on or off; this needs an object tagged Music.
-		GameObject temp = GameObject.FindGameObjectWithTag( "Music" );
-		temp.audio.enabled = !temp.audio.enabled;
+		GameObject musicObject = GameObject.FindGameObjectWithTag( "Music" );
+		musicObject.audio.enabled = !musicObject.audio.enabled;
 	}
 }
