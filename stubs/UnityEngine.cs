@@ -385,11 +385,7 @@ public static class Application
 		while(pending != null) {
 			loadedLevelName = pending;
 			pending = null;
-			GameObject.all.ForEach(g => {
-				g.dead = true;
-				g.SendMessage("OnDestroy");
-			});
-			GameObject.all.Clear();
+			foreach(GameObject g in GameObject.all.ToArray()) if(!g.dead) Object.Destroy(g);
 			sceneBuilder(loadedLevelName);
 		}
 		Each("Start");
